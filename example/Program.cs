@@ -1,6 +1,5 @@
-// Does the engine's part for stubs/: lays out the game's scene as the editor would and runs frames from typed input.
+// Does the engine's part for stubs/: lays out the scene and runs frames from typed input.
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +9,7 @@ public static class Game
 {
     public static move player;
     public static spawn spawner;
-    public static Text fps;
+    static Text fps;
 
     public static void Main()
     {
@@ -67,7 +66,7 @@ public static class Game
     static Slider Bar() => new GameObject().AddComponent<Slider>();
     static Text Label() => new GameObject().AddComponent<Text>();
 
-    // A frame count, then words split by commas: AXIS=VALUE, a held key or button, or play.
+    // A frame count, then AXIS=VALUE, a held key or button, or play.
     public static string Run(string line)
     {
         string[] words = line.Split(',').Select(w => w.Trim()).ToArray();
@@ -76,10 +75,10 @@ public static class Game
         {
             string[] axis = w.Split('=');
             if(w == "play") player.Play();
-            else Input.held[axis[0]] = axis.Length == 2 ? float.Parse(axis[1], CultureInfo.InvariantCulture) : 1;
+            else Input.held[axis[0]] = axis.Length == 2 ? float.Parse(axis[1]) : 1;
         }
         for(int i = int.Parse(words[0]); i > 0; i--) Engine.Step(0.02f);
-        Transform t = player.transform;
-        return $"{fps.text} | {player.text.text?.Replace('\n', ' ')} | kills {player.kill.text} | hp {player.hp:0.0} | life {player.life.value:0.00} reload {player.reload.value:0.00} ult {player.ultReload.value:0.00} wave {spawner.nextWave.value:0.00} | base {spawner.destroy} {(spawner.gameObject.activeSelf ? "stands" : "taken")} | border {player.boderSize:0.0} | dark {player.damageMat.GetFloat("_dark"):0.00} | at {t.position} facing {t.eulerAngles.y:0}";
+        move m = player;
+        return $"{fps.text} | {m.text.text?.Replace('\n', ' ')} | kills {m.kill.text} | hp {m.hp:0.0} | life {m.life.value:0.00} reload {m.reload.value:0.00} ult {m.ultReload.value:0.00} wave {spawner.nextWave.value:0.00} | base {spawner.destroy} {(spawner.gameObject.activeSelf ? "stands" : "taken")} | border {m.boderSize:0.0} | dark {m.damageMat.GetFloat("_dark"):0.00} | at {m.transform.position} facing {m.transform.eulerAngles.y:0}";
     }
 }

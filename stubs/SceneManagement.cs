@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine's scenes: the example registers a builder for each.
+// A plain stand-in for the Unity engine's scenes, which the example builds.
 using System;
 using System.Collections.Generic;
 

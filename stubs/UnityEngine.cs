@@ -29,7 +29,7 @@ public class Object
         return (T)copies[o.components.IndexOf(original)];
     }
 
-    public static void Destroy(GameObject obj, float t = 0) => Engine.due[obj] = Time.time + t;
+    public static void Destroy(GameObject obj, float t = 0) => obj.due = Time.time + t;
 }
 
 public class GameObject : Object
@@ -37,6 +37,7 @@ public class GameObject : Object
     public string tag;
     public int layer;
     public bool activeSelf = true;
+    internal float due = float.MaxValue;
     public Transform transform;
     internal List<Component> components = new();
 
@@ -73,16 +74,16 @@ public class Transform : Component
     public Vector3 position, localScale = new Vector3(1, 1, 1);
     public Quaternion rotation;
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation.eulerAngles = value; }
-    public Vector3 forward => TransformDirection(new Vector3(0, 0, 1));
-    public Vector3 right => TransformDirection(new Vector3(1, 0, 0));
-    public Vector3 up => TransformDirection(new Vector3(0, 1, 0));
+    public Vector3 forward => Turn(0, 0, 1);
+    public Vector3 right => Turn(1, 0, 0);
+    public Vector3 up => Turn(0, 1, 0);
 
-    public void Translate(float x, float y, float z) => position += TransformDirection(new Vector3(x, y, z));
+    public void Translate(float x, float y, float z) => position += Turn(x, y, z);
 
-    public Vector3 TransformDirection(Vector3 v)
+    Vector3 Turn(float x, float y, float z)
     {
-        float p = eulerAngles.x * MathF.PI / 180, w = eulerAngles.y * MathF.PI / 180, z = v.y * MathF.Sin(p) + v.z * MathF.Cos(p);
-        return new Vector3(v.x * MathF.Cos(w) + z * MathF.Sin(w), v.y * MathF.Cos(p) - v.z * MathF.Sin(p), z * MathF.Cos(w) - v.x * MathF.Sin(w));
+        float p = eulerAngles.x * MathF.PI / 180, w = eulerAngles.y * MathF.PI / 180, h = y * MathF.Sin(p) + z * MathF.Cos(p);
+        return new Vector3(x * MathF.Cos(w) + h * MathF.Sin(w), y * MathF.Cos(p) - z * MathF.Sin(p), h * MathF.Cos(w) - x * MathF.Sin(w));
     }
 }
 
@@ -167,9 +168,8 @@ public static class Mathf
 
 public static class Random
 {
-    static System.Random random = new();
-    public static float value => random.NextSingle();
-    public static int Range(int min, int max) => random.Next(min, max);
+    public static float value => System.Random.Shared.NextSingle();
+    public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
 }
 
 public static class Time
@@ -186,7 +186,7 @@ public static class Cursor
 
 public enum KeyCode { Return }
 
-// What is held: axes with their value, keys and buttons by name.
+// Axes by name with their value, and held keys and buttons.
 public static class Input
 {
     public static Dictionary<string, float> held = new();
@@ -198,11 +198,9 @@ public static class Input
     public static bool GetButtonUp(string name) => last.Contains(name) && !held.ContainsKey(name);
 }
 
-// Step runs one frame.
 public static class Engine
 {
     public static List<GameObject> objects = new();
-    internal static Dictionary<GameObject, float> due = new();
     internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     static HashSet<MonoBehaviour> started = new();
     static HashSet<(Collider, Collider)> touching = new();
@@ -225,7 +223,7 @@ public static class Engine
             Physics();
         }
         Call("Update");
-        objects.RemoveAll(g => due.TryGetValue(g, out float t) && t <= Time.time);
+        objects.RemoveAll(g => g.due <= Time.time);
         Input.last = new(Input.held.Keys);
     }
 
@@ -234,11 +232,12 @@ public static class Engine
         GameObject[] live = objects.Where(g => g.activeSelf).ToArray();
         foreach(Rigidbody r in live.Select(g => g.GetComponent<Rigidbody>()).Where(r => r))
         {
+            Transform t = r.transform;
             r.velocity.y -= 9.81f * Time.deltaTime;
-            r.transform.position += r.velocity * Time.deltaTime;
-            if(r.transform.position.y < 0)
+            t.position += r.velocity * Time.deltaTime;
+            if(t.position.y < 0)
             {
-                r.transform.position.y = 0;
+                t.position.y = 0;
                 r.velocity.y = 0;
             }
         }
