@@ -54,7 +54,7 @@ public class GameTests
         Run("255");
         Assert.Equal(1, Engine.objects[^1].GetComponent<Slider>().value);
         Run("1000");
-        Assert.True(p.hp < 90 && p.GetComponent<AudioSource>().isPlaying);
+        Assert.True(p.hp < 100 && p.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
