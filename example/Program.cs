@@ -1,6 +1,5 @@
 // Does the engine's part for stubs/: lays out the scene and runs frames from typed input.
 using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -69,9 +68,9 @@ public static class Game
     // A frame count, then AXIS=VALUE, a held key or button, or play.
     public static string Run(string line)
     {
-        string[] words = line.Split(',').Select(w => w.Trim()).ToArray();
+        string[] words = line.Split(',', StringSplitOptions.TrimEntries);
         Input.held.Clear();
-        foreach(string w in words.Skip(1))
+        foreach(string w in words[1..])
         {
             string[] axis = w.Split('=');
             if(w == "play") player.Play();
