@@ -35,7 +35,7 @@ public class spawn : MonoBehaviour
             }
             if(spawnCooldown < Time.time) 
             {
-                for (int i = 0; i < Random.Range(1, spawnMax); i++)
+                for (int i = 0; i < Random.Range(spawnMin, spawnMax); i++)
                 {
                     Transform newEnnemy = Instantiate(ennemy, new Vector3(Random.value * spawnZone - spawnZone / 2 + this.transform.position.x, 2, Random.value * spawnZone - spawnZone / 2 + this.transform.position.z), this.transform.rotation);
                     newEnnemy.GetComponent<enemy>().player = player;
