@@ -21,9 +21,9 @@ public class enemy : MonoBehaviour
         transform.Translate(0, 0, speed * Time.deltaTime);
         if(player != null)
         {
-            Vector3 distance = player.position - transform.position;
+            Vector3 direction = player.position - transform.position;
             float limitedRotation = this.rotation * Time.deltaTime;
-            Vector3 turn = Vector3.RotateTowards(transform.forward, distance, limitedRotation, 0);
+            Vector3 turn = Vector3.RotateTowards(transform.forward, direction, limitedRotation, 0);
             Debug.DrawRay(this.transform.position, turn, Color.red);
             transform.rotation = Quaternion.LookRotation(turn);
         }
